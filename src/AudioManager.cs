@@ -125,7 +125,7 @@ public class AudioManager : MonoBehaviour {
         source.volume = volume;
         source.clip = clip;
     }
-	public void PlayOnShot(AudioClip clip, float v)
+	public void PlayOnShot(AudioClip clip, float v = 1f)
 	{
         // Gated by IsMusicOn rather than IsSoundOn, and never loops.
         if (IsMusicOn)

@@ -139,9 +139,9 @@ public class GameManager : MonoBehaviour
             PointsCounter = PointsCounter + 1;
             HitFruit(true);
 
-            // Level-ups stop once GameLevel reaches the number of fruits, since SelectRandomFruit
+            // Level-ups stop once GameLevel reaches the last fruit's index, since SelectRandomFruit
             // draws from indices up to GameLevel.
-            if (GameLevel < Fruits.Length)
+            if (GameLevel < Fruits.Length - 1)
             {
                 CheckLevelUp(PointsCounter);
             }

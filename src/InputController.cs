@@ -325,7 +325,7 @@ public class InputController : MonoBehaviour
         // release.
         GameObject stone = Instantiate(StoneGameObject);
         stone.transform.position = SapwnPoint.position;
-        var s = stone.GetComponent<Stone>();
+        var s = stone.GetComponent<Arrow>();
         s.EndPos = Pointer.position;
     }
     #endregion

@@ -202,7 +202,7 @@ public class Inventory : MonoBehaviour
         foreach (var m in MasksList)
         {
 
-            if (m.IsActive())
+            if (m.activeSelf)
             {
                 if (SceneManager.GetActiveScene().name.Equals("MainMenu"))
                 {
@@ -249,8 +249,7 @@ public class Inventory : MonoBehaviour
                 break;
             case Masks.UncleWhistle:
                 Name.text = "Uncle Whistle";
-                // UncleWhistle reads the same unlock flag as Uncle.
-                SetStatus(UnitySingletonPersistent<PlayFabManager>.Instance.LocalGameData.IsUncleMaskUnlocked, 175, UncleWhistleMask);
+                SetStatus(UnitySingletonPersistent<PlayFabManager>.Instance.LocalGameData.IsUncleWhistleMaskUnlocked, 175, UncleWhistleMask);
                 break;
             case Masks.Elephant:
                 Name.text = "Elephant";

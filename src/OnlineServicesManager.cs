@@ -129,6 +129,7 @@ public class OnlineServicesManager : BroadcasterAndRecieverSingletonPersistent<O
                         CreateAccount = true
                     }, successLoginResult =>
                     {
+                        _isLogin = true;
                         if (successLoginResult.NewlyCreated)
                         {
                             Debug.Log("UNITYDEBUG..  New User Created");
@@ -139,7 +140,6 @@ public class OnlineServicesManager : BroadcasterAndRecieverSingletonPersistent<O
                             Debug.Log("UNITYDEBUG..  User exsist already");
                             EventSys.OnUserAlreadyExistEvent.Invoke();
                         }
-                        _isLogin = true;
                         _displayName = Social.localUser.userName;
                         UpdatePlayerDisplayName(Social.localUser.userName);
 
@@ -342,6 +342,7 @@ public class OnlineServicesManager : BroadcasterAndRecieverSingletonPersistent<O
         };
         PlayFabClientAPI.LoginWithGameCenter(request, result =>
         {
+            _isLogin = true;
             if (result.NewlyCreated)
             {
                 EventSys.OnNewUserCreatedEvent.Invoke();
@@ -351,7 +352,6 @@ public class OnlineServicesManager : BroadcasterAndRecieverSingletonPersistent<O
                 EventSys.OnUserAlreadyExistEvent.Invoke();
                 UpdatePlayerDisplayName(Social.localUser.userName);
             }
-            _isLogin = true;
 
 
         }, error =>

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public interface IPoolObject
+{
+    GameObject Prefab { get; set; }
+
+    void Init();
+}
