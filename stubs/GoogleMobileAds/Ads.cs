@@ -30,13 +30,10 @@ namespace GoogleMobileAds.Api
 
     public class AdFailedToLoadEventArgs : EventArgs
     {
-        public string Message;
     }
 
     public class Reward : EventArgs
     {
-        public string Type;
-        public double Amount;
     }
 
     /// <summary>The stand-in's own: what banners, interstitials and videos share.</summary>
@@ -69,7 +66,7 @@ namespace GoogleMobileAds.Api
             {
                 if (string.IsNullOrEmpty(adUnitId))
                 {
-                    if (OnAdFailedToLoad != null) OnAdFailedToLoad(this, new AdFailedToLoadEventArgs { Message = "No ad unit id" });
+                    if (OnAdFailedToLoad != null) OnAdFailedToLoad(this, new AdFailedToLoadEventArgs());
                     return;
                 }
                 loaded = true;
@@ -158,7 +155,7 @@ namespace GoogleMobileAds.Api
         protected override void Opened()
         {
             if (OnAdStarted != null) OnAdStarted(this, EventArgs.Empty);
-            if (OnAdRewarded != null) OnAdRewarded(this, new Reward { Type = "reward", Amount = 1 });
+            if (OnAdRewarded != null) OnAdRewarded(this, new Reward());
         }
     }
 

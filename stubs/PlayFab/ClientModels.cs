@@ -47,7 +47,6 @@ namespace PlayFab.ClientModels
 
     public class UpdateUserTitleDisplayNameResult
     {
-        public string DisplayName;
     }
 
     public class StatisticUpdate
@@ -82,7 +81,6 @@ namespace PlayFab.ClientModels
 
     public class PlayerProfileModel
     {
-        public string PlayerId;
         public string DisplayName;
         public LoginIdentityProvider? Origination;
     }
@@ -90,7 +88,6 @@ namespace PlayFab.ClientModels
     public class PlayerLeaderboardEntry
     {
         public string PlayFabId;
-        public string DisplayName;
         public int Position;
         public int StatValue;
         public PlayerProfileModel Profile;

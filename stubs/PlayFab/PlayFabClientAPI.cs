@@ -43,7 +43,7 @@ namespace PlayFab
             {
                 if (string.IsNullOrEmpty(request.DisplayName)) throw new ArgumentException("DisplayName is required");
                 server.Player.DisplayName = request.DisplayName;
-                return new UpdateUserTitleDisplayNameResult { DisplayName = request.DisplayName };
+                return new UpdateUserTitleDisplayNameResult();
             }, resultCallback, errorCallback);
         }
 
@@ -69,12 +69,10 @@ namespace PlayFab
                     .Select((a, i) => new PlayerLeaderboardEntry
                     {
                         PlayFabId = a.PlayFabId,
-                        DisplayName = a.DisplayName,
                         Position = request.StartPosition + i,
                         StatValue = a.Statistics[request.StatisticName],
                         Profile = new PlayerProfileModel
                         {
-                            PlayerId = a.PlayFabId,
                             DisplayName = show.ShowDisplayName ? a.DisplayName : null,
                             Origination = show.ShowOrigination ? a.Origination : (LoginIdentityProvider?)null
                         }

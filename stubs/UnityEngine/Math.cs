@@ -70,11 +70,6 @@ namespace UnityEngine
             if (distance <= maxDistanceDelta || distance == 0f) return target;
             return current + toTarget * (maxDistanceDelta / distance);
         }
-
-        public override string ToString()
-        {
-            return string.Format("({0:0.00}, {1:0.00}, {2:0.00})", x, y, z);
-        }
     }
 
     public static class Mathf

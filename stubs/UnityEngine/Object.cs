@@ -24,11 +24,6 @@ namespace UnityEngine
             return !(a == b);
         }
 
-        public override string ToString()
-        {
-            return name;
-        }
-
         internal Object CloneMembers()
         {
             return (Object)MemberwiseClone();

@@ -59,8 +59,8 @@ namespace UnityEngine
 
         static void Collide(KeyValuePair<Collider, Collider> pair, string message)
         {
-            Engine.SendToObject(pair.Key.gameObject, message, new Collision { gameObject = pair.Value.gameObject, collider = pair.Value });
-            Engine.SendToObject(pair.Value.gameObject, message, new Collision { gameObject = pair.Key.gameObject, collider = pair.Key });
+            Engine.SendToObject(pair.Key.gameObject, message, new Collision { gameObject = pair.Value.gameObject });
+            Engine.SendToObject(pair.Value.gameObject, message, new Collision { gameObject = pair.Key.gameObject });
         }
     }
 
@@ -72,7 +72,6 @@ namespace UnityEngine
     public class Collision
     {
         public GameObject gameObject;
-        public Collider collider;
     }
 
     public enum ForceMode
