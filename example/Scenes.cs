@@ -223,17 +223,10 @@ public static class Scenes
         inventory.ElephantMask = masks[7];
         inventory.PartyMask = masks[8];
         inventory.BullSkullMask = masks[9];
-        inventory.BtnMask = Btn("BtnMask", panel);
-        inventory.BtnCrackedMask = Btn("BtnCrackedMask", panel);
-        inventory.BtnCatMask = Btn("BtnCatMask", panel);
-        inventory.BtnClown = Btn("BtnClown", panel);
-        inventory.BtnMoustach = Btn("BtnMoustach", panel);
-        inventory.BtnUncle = Btn("BtnUncle", panel);
-        inventory.BtnUncleWhistle = Btn("BtnUncleWhistle", panel);
-        inventory.BtnElephant = Btn("BtnElephant", panel);
-        inventory.BtnParty = Btn("BtnParty", panel);
-        inventory.BtnBullSkull = Btn("BtnBullSkull", panel);
-        inventory.UseIT = Btn("UseIT", panel);
+        foreach (FieldInfo field in typeof(Inventory).GetFields().Where(f => f.FieldType == typeof(Button)))
+        {
+            field.SetValue(inventory, Btn(field.Name, panel));
+        }
         inventory.Name = Label("MaskName", panel);
         inventory.Status = Label("MaskStatus", panel);
     }
