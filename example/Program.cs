@@ -130,6 +130,12 @@ public static class Program
         if (text != null) line += " \"" + text.text + "\"";
         Image image = transform.GetComponent<Image>();
         if (image != null) line += " sprite=" + (image.sprite != null ? image.sprite.name : "none") + " fill=" + image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture);
+        RawImage rawImage = transform.GetComponent<RawImage>();
+        Renderer renderer = transform.GetComponent<Renderer>();
+        Texture texture = rawImage != null ? rawImage.material.mainTexture : renderer != null ? renderer.material.mainTexture : null;
+        if (texture != null) line += " texture=" + texture.GetType().Name + " " + texture.width + "x" + texture.height;
+        WebCamTexture webCam = texture as WebCamTexture;
+        if (webCam != null && webCam.isPlaying) line += " playing";
         Button button = transform.GetComponent<Button>();
         if (button != null) line += button.interactable ? " interactable" : " not-interactable";
         Console.WriteLine(line);
