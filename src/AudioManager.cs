@@ -68,9 +68,11 @@ public class AudioManager : MonoBehaviour {
 			DontDestroyOnLoad(gameObject);
 		}
 		else
+		{
 			DestroyObject(gameObject);
+			return;
+		}
 
-		// Runs on the duplicate too, so loading another AudioManager turns both flags back on.
 		IsSoundOn = true;
 		IsMusicOn = true;
         
@@ -182,7 +184,7 @@ public class AudioManager : MonoBehaviour {
             AudioSource  newSource = tempGO.AddComponent<AudioSource>();
 			tempGO.transform.parent = Camera.main.transform;
 			newSource.outputAudioMixerGroup = MusicMixer;
-			// A source created while IsMusicOn is false stays disabled.
+			// A source created while IsMusicOn is false stays disabled until SoundToggling turns it on.
 			if (!IsMusicOn) newSource.enabled = false;
             return newSource;
         }
@@ -224,6 +226,13 @@ public class AudioManager : MonoBehaviour {
         {
             _temp = SoundBtnEnabledImage;
             _musicState = true;
+            // Enables the sources created while it was off; the background one starts playing.
+            if (SfxSource != null) SfxSource.enabled = true;
+            if (SoundSource != null && !SoundSource.enabled)
+            {
+                SoundSource.enabled = true;
+                if (IsSoundOn) SoundSource.Play();
+            }
         }
         else
         {
@@ -253,10 +262,11 @@ public class AudioManager : MonoBehaviour {
         {
             _temp = MusicBtnEnabledImage;
             _soundState = true;
-            // Only a source already created is restarted here.
+            // Only a source already created is resumed here, from where StopSingle paused it.
             if (SoundSource != null)
             {
-                if(!SoundSource.isPlaying) SoundSource.Play();
+                if (SoundSource.time != 0) SoundSource.UnPause();
+                else if(!SoundSource.isPlaying) SoundSource.Play();
             }
         }
 

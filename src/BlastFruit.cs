@@ -16,15 +16,15 @@ public class BlastFruit : MonoBehaviour
         foreach (Transform child in transform)
         {
             Rigidbody pieceRigidbody = child.GetComponent<Rigidbody>();
-            // Forces scale with frame time: at 0.02 s the sideways push is within ±500.
-            pieceRigidbody.AddRelativeForce(Random.Range(-500f, 500f) * Time.deltaTime * 50, Random.Range(-300f, 500f) * Time.deltaTime * 50, 0, ForceMode.Impulse);
+            // Forces scale with the fixed time step, 0.02 s by default: the sideways push is within ±500.
+            pieceRigidbody.AddRelativeForce(Random.Range(-500f, 500f) * Time.fixedDeltaTime * 50, Random.Range(-300f, 500f) * Time.fixedDeltaTime * 50, 0, ForceMode.Impulse);
             StartCoroutine(AddForce1(pieceRigidbody));
         }
     }
     IEnumerator AddForce1(Rigidbody r)
     {
         yield return new WaitForSeconds(0.5f);
-        r.AddRelativeForce(0, -500f * Time.deltaTime * 100, 0, ForceMode.Impulse);
+        r.AddRelativeForce(0, -500f * Time.fixedDeltaTime * 100, 0, ForceMode.Impulse);
     }
 
 }

@@ -69,6 +69,7 @@ public class GameManager : MonoBehaviour
     List<GameObject> MaskList = new List<GameObject>();
 
     public GameObject AchievementPanel;
+    Coroutine hideCoroutine;
 
     IEnumerator WaitSetCamera()
     {
@@ -442,9 +443,9 @@ GameObject SelectRandomFruit()
         // The panel must have an Image as its first child and a Text as its second.
         AchievementPanel.transform.GetChild(1).GetComponent<Text>().text = "New Achievement Unlocked";
         AchievementPanel.SetActive(true);
-        // Each call starts its own five-second timer, so an earlier timer can hide a panel that a
-        // later achievement has just shown.
-        StartCoroutine(WaitHide());
+        // Each call restarts the five-second timer, so the latest achievement stays up for all of it.
+        if (hideCoroutine != null) StopCoroutine(hideCoroutine);
+        hideCoroutine = StartCoroutine(WaitHide());
     }
 
     IEnumerator WaitHide()

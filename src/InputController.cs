@@ -84,9 +84,8 @@ public class InputController : MonoBehaviour
             Pointer.Translate(joysticVector * delta);
         }
 
-        // Linecast from RaycastPoint to the pointer classifies the aim; the flags keep their last
-        // values when nothing is hit, so a miss over empty space keeps the previous
-        // classification.
+        // Linecast from RaycastPoint to the pointer classifies the aim; when nothing is hit the aim
+        // is a miss, as for any other tag.
         var ray = Physics.Linecast(RaycastPoint.position, Pointer.position, out _hit);
         if (ray)
         {
@@ -115,6 +114,12 @@ public class InputController : MonoBehaviour
                 IsBodyHit = false;
                 IsBoundary = true;
             }
+        }
+        else
+        {
+            IsDetected = false;
+            IsBodyHit = false;
+            IsBoundary = true;
         }
         // Clamping in viewport space keeps the pointer inside the camera view; values run 0 to 1
         // on each axis.
@@ -212,7 +217,7 @@ public class InputController : MonoBehaviour
         _waitEnableInputCoroutine = null;
         _waitPlaySlingShotStretchSoundCoroutine = null;
 
-        StartInput = true;
+        StartInput = false;
         StartTurn = false;
         Shoot();
 
@@ -388,6 +393,7 @@ public class InputController : MonoBehaviour
         EventManager.Instance.OnShoot.Invoke();
         StopHandheld();
         _showBlinkEffect = false;
+        SliderImage.fillAmount = 0;
     }
 
     private void SetRandomPosition()
@@ -407,7 +413,8 @@ public class InputController : MonoBehaviour
     private void StopHandheld()
     {
         _playhandheld = false;
-        // Killing without completing leaves the slingshot wherever the bob has moved it.
+        // Rewinding first puts the slingshot back where the bob started.
+        Slingshot.DORewind();
         Slingshot.DOKill(false);
     } 
     #endregion

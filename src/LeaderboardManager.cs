@@ -58,15 +58,14 @@ public class LeaderboardManager : BroadcasterAndRecieverSingleton<LeaderboardMan
     }
 
     /// <summary>
-    /// Copies entries with index 0..SetLeaderboardPlayer inclusive, so a setting of 25 keeps 26
-    /// rows, or all of them if fewer arrive.
+    /// Copies the first SetLeaderboardPlayer entries, or all of them if fewer arrive.
     /// </summary>
     private void Top25PlayerList(List<PlayerData> playersdata)
     {
         pd.Clear();
         for(int i = 0; i < playersdata.Count; i++)
         {
-            if (i <= SetLeaderboardPlayer)
+            if (i < SetLeaderboardPlayer)
             {
                 pd.Add(playersdata[i]);
             }

@@ -227,12 +227,12 @@ public class OnlineServicesManager : BroadcasterAndRecieverSingletonPersistent<O
                     foreach (var PlayerLeaderboardEntry in result.Leaderboard)
                     {
                         PlayerData playerData = new PlayerData();
-                        // Profile and Origination are read directly. The request asks for both
-                        // through ProfileConstraints.
+                        // Profile is read directly, as the request asks for it through
+                        // ProfileConstraints; a missing Origination reads as Unknown.
                         playerData.DisplayName = PlayerLeaderboardEntry.Profile.DisplayName;
                         playerData.Position = PlayerLeaderboardEntry.Position;
                         playerData.PlayerFabId = PlayerLeaderboardEntry.PlayFabId;
-                        playerData.Origination = PlayerLeaderboardEntry.Profile.Origination.Value;
+                        playerData.Origination = PlayerLeaderboardEntry.Profile.Origination.GetValueOrDefault();
                         playerData.Score = PlayerLeaderboardEntry.StatValue;
                         playersdata.Add(playerData);
                 

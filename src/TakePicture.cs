@@ -17,6 +17,14 @@ public class TakePicture : MonoBehaviour
         webCamTexture.Play();
     }
 
+    /// <summary>
+    /// The camera is released when this object goes, e.g. on a scene change.
+    /// </summary>
+    void OnDestroy()
+    {
+        webCamTexture.Stop();
+    }
+
     public void Capture()
     {
         StartCoroutine(TakePhoto());

@@ -68,7 +68,8 @@ public class TalvaZaMonetization : BroadcasterAndRecieverSingletonPersistent<Tal
     {
 
 
-        // Each call creates a new BannerView and does not destroy the previous one.
+        // Each call destroys the previous BannerView and creates a new one.
+        if (_bannerView != null) _bannerView.Destroy();
         _bannerView = new BannerView(_bannerKey, AdSize.SmartBanner, position);
 
         _bannerView.OnAdLoaded += HandleAdLoaded;
@@ -90,7 +91,8 @@ public class TalvaZaMonetization : BroadcasterAndRecieverSingletonPersistent<Tal
     }
     public void RequestInterstitial()
     {
-        // An interstitial shows once, so a new one is created and loaded each time.
+        // An interstitial shows once, so the old one is destroyed and a new one loaded each time.
+        if (_interstitial != null) _interstitial.Destroy();
         _interstitial = new InterstitialAd(_interstitialKey);
 
 
@@ -106,7 +108,7 @@ public class TalvaZaMonetization : BroadcasterAndRecieverSingletonPersistent<Tal
 
     public void RequestRewardBasedVideo()
     {
-        // Exceptions from loading are swallowed; the failure is not reported.
+        // An exception from loading is reported as a failed load.
         try
         {
             _rewardBasedVideo = RewardBasedVideoAd.Instance;
@@ -115,6 +117,7 @@ public class TalvaZaMonetization : BroadcasterAndRecieverSingletonPersistent<Tal
         }
         catch (Exception e)
         {
+            HandleRewardBasedVideoFailedToLoad(this, null);
         }
     }
 

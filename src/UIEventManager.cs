@@ -76,7 +76,7 @@ public class UIEventManager : MonoBehaviour
 
         // A 360 degree turn every 0.2 s, looped incrementally so each loop continues from the last
         // angle instead of snapping back.
-        StoneLogo.DORotate(new Vector3(0, 0, 360), 0.2f, RotateMode.Fast).SetLoops(-1, LoopType.Incremental).SetEase(Ease.Linear);
+        StoneLogo.DORotate(new Vector3(0, 0, 360), 0.2f, RotateMode.FastBeyond360).SetLoops(-1, LoopType.Incremental).SetEase(Ease.Linear);
 
         // Keeps the screen awake while the menu is up; this setting is not restored here when
         // leaving.

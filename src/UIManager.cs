@@ -94,6 +94,7 @@ public class UIManager : MonoBehaviour
 
     public void Restart()        
     {
+        Time.timeScale = 1f;
         SceneManager.LoadScene("Main");
     }
     public void Capture()

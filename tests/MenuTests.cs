@@ -95,8 +95,8 @@ public class MenuTests : GameTest
         Assert.True(rows[2].Find("GameCenter").gameObject.activeSelf);
         Assert.False(rows[1].Find("GooglePlay").gameObject.activeSelf || rows[1].Find("GameCenter").gameObject.activeSelf);
 
-        // Below 100, entries 0..N inclusive are shown.
-        Assert.Equal(4, Show(players, 3).Count);
+        // Below 100, the first N entries are shown.
+        Assert.Equal(3, Show(players, 3).Count);
     }
 
     static List<Transform> Show(List<PlayerData> players, int top)

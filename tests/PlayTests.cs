@@ -40,6 +40,13 @@ public class PlayTests : GameTest
         Wait(2f);
         Assert.False(Find("LeftEye").activeSelf);
 
+        // A release before the pointer shows aims at nothing, whatever the last shot met.
+        input.OnPointerDown();
+        Wait(0.5f);
+        input.OnPointerUpEvent();
+        Wait(1.2f);
+        Assert.Equal(2, game.Tries);
+
         ShootAtBackdrop();
         Assert.Equal(1, game.Tries);
         Assert.False(game.TriesImges[1].activeSelf);
@@ -80,6 +87,13 @@ public class PlayTests : GameTest
         Assert.Equal(1, shots());
         Wait(1f);
         Assert.Equal(2, shots());
+
+        // Letting go mid-bob puts the slingshot back where it rests.
+        Wait(1.5f);
+        input.OnPointerDown();
+        Wait(3.5f);
+        input.OnPointerUpEvent();
+        Assert.Equal(rest, input.Slingshot.position.y, 3);
     }
 
     [Fact]
@@ -197,9 +211,11 @@ public class PlayTests : GameTest
         Assert.True(Time.time > time);
 
         GameManager game = GameManager.Instance;
+        ui.PauseEvent();
         ui.Restart();
         Wait(0.1f);
         Assert.NotSame(game, GameManager.Instance);
+        Assert.Equal(1f, Time.timeScale);
         ui = Get<UIManager>("UIManager");
         ui.PauseEvent();
         ui.GoHome();
@@ -241,6 +257,9 @@ public class PlayTests : GameTest
         Wait(0.05f);
         var photo = (Texture2D)Get<Renderer>("Photo").material.mainTexture;
         Assert.Equal(feed.width * feed.height, photo.GetPixels().Length);
+        UnityEngine.SceneManagement.SceneManager.LoadScene("MainMenu");
+        Wait(0.05f);
+        Assert.False(feed.isPlaying);
     }
 
     [Fact]

@@ -38,6 +38,16 @@ public class ServiceTests : GameTest
         Assert.Equal("SoundOn", ui.SoundButton.GetComponent<Image>().sprite.name);
         ui.CloseBtnSound();
         Assert.Contains("[sound] CloseClick", Printed);
+
+        // Music first asked for while the sound is off plays once the sound is back on.
+        ui.SoundEvent();
+        ui.LoadMainMenu();
+        Wait(1.2f);
+        Get<UIManager>("UIManager").GoHome();
+        Wait(0.1f);
+        Assert.False(audio.SoundSource.isPlaying);
+        UIEventManager.Instance.SoundEvent();
+        Assert.True(audio.SoundSource.isPlaying);
     }
 
     [Fact]
@@ -49,6 +59,8 @@ public class ServiceTests : GameTest
         Assert.Contains("[ad] banner Bottom", Printed);
         ads.HideBannerAd();
         Assert.Contains("[ad] banner hidden", Printed);
+        ads.ShowBannerAd();
+        Assert.Contains("[ad] banner destroyed", Printed);
 
         var opened = Count(events.OnInterstitialOpened);
         var closed = Count(events.OnInterstitialClosed);

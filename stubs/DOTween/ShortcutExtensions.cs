@@ -37,14 +37,32 @@ namespace DG.Tweening
             return Tween.Float(target, () => target.localPosition.x, x => target.localPosition = new Vector3(x, target.localPosition.y, target.localPosition.z), endValue, duration);
         }
 
+        /// <summary>Fast takes the shortest way to the end angles, so a whole turn stays put;
+        /// FastBeyond360 turns through the angles as given.</summary>
         public static Tween DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode)
         {
+            if (mode == RotateMode.Fast)
+            {
+                Vector3 turn = endValue - target.localEulerAngles;
+                endValue = target.localEulerAngles + new Vector3(Shortest(turn.x), Shortest(turn.y), Shortest(turn.z));
+            }
             return new Tween(target, () => target.localEulerAngles, v => target.localEulerAngles = v, endValue, duration);
+        }
+
+        static float Shortest(float degrees)
+        {
+            return ((degrees % 360f) + 540f) % 360f - 180f;
         }
 
         public static Tween DOFillAmount(this Image target, float endValue, float duration)
         {
             return Tween.Float(target, () => target.fillAmount, f => target.fillAmount = f, endValue, duration);
+        }
+
+        /// <summary>Sends the target's tweens back to where they started, paused.</summary>
+        public static void DORewind(this Transform target)
+        {
+            foreach (Tween tween in DOTweenComponent.Get().tweens.Where(t => t.target == target && !t.killed)) tween.Rewind();
         }
 
         /// <summary>Stops the target's tweens, completing them when asked; returns how many.</summary>

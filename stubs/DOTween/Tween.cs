@@ -24,7 +24,8 @@ namespace DG.Tweening
 
     public enum RotateMode
     {
-        Fast
+        Fast,
+        FastBeyond360
     }
 
     public class Tween
@@ -34,7 +35,7 @@ namespace DG.Tweening
         readonly Func<Vector3> getter;
         readonly Action<Vector3> setter;
         readonly float duration;
-        Vector3 from, to;
+        Vector3 start, from, to;
         float delay, elapsed;
         int loops = 1, loopsDone;
         LoopType loopType;
@@ -110,6 +111,7 @@ namespace DG.Tweening
             {
                 started = true;
                 from = getter();
+                start = from;
                 deltaTime = -delay;
             }
             elapsed += deltaTime;
@@ -143,6 +145,13 @@ namespace DG.Tweening
                 to = to + (to - start);
             }
             setter(from);
+        }
+
+        /// <summary>Back where it started, paused; the stand-in has no play, so it moves no more.</summary>
+        internal void Rewind()
+        {
+            if (started) setter(start);
+            killed = true;
         }
 
         internal void Complete()

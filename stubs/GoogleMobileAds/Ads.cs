@@ -41,7 +41,7 @@ namespace GoogleMobileAds.Api
     {
         readonly string kind;
         protected string adUnitId;
-        bool loaded;
+        bool loaded, destroyed;
 
         protected MobileAd(string kind, string adUnitId)
         {
@@ -64,6 +64,7 @@ namespace GoogleMobileAds.Api
         {
             AdsRunner.Later(() =>
             {
+                if (destroyed) return;
                 if (string.IsNullOrEmpty(adUnitId))
                 {
                     if (OnAdFailedToLoad != null) OnAdFailedToLoad(this, new AdFailedToLoadEventArgs());
@@ -95,6 +96,18 @@ namespace GoogleMobileAds.Api
         protected virtual void Opened()
         {
         }
+
+        /// <summary>Releases the ad: it loads and shows no more.</summary>
+        public void Destroy()
+        {
+            destroyed = true;
+            loaded = false;
+            Destroyed();
+        }
+
+        protected virtual void Destroyed()
+        {
+        }
     }
 
     /// <summary>A banner shows itself once loaded.</summary>
@@ -120,6 +133,11 @@ namespace GoogleMobileAds.Api
         public void Hide()
         {
             Console.WriteLine("[ad] banner hidden");
+        }
+
+        protected override void Destroyed()
+        {
+            Console.WriteLine("[ad] banner destroyed");
         }
     }
 

@@ -21,6 +21,8 @@ namespace UnityEngine
     {
         public static float timeScale = 1f;
 
+        public static float fixedDeltaTime = 0.02f;
+
         public static float deltaTime { get; internal set; }
 
         public static float unscaledDeltaTime { get; internal set; }

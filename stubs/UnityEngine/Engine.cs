@@ -172,6 +172,7 @@ namespace UnityEngine
             if (go != null)
             {
                 foreach (Transform child in go.transform.children.ToList()) DestroyNow(child.gameObject);
+                foreach (MonoBehaviour behaviour in go.components.OfType<MonoBehaviour>().Where(b => b.awoken).ToList()) Send(behaviour, "OnDestroy");
                 foreach (Component component in go.components) component.destroyed = true;
                 go.transform.SetParentRaw(null);
                 objects.Remove(go);

@@ -86,6 +86,11 @@ namespace UnityEngine
             isPlaying = true;
         }
 
+        public void Stop()
+        {
+            isPlaying = false;
+        }
+
         public Color[] GetPixels()
         {
             var frame = new Color[width * height];
