@@ -225,43 +225,43 @@ public class Inventory : MonoBehaviour
         {
             case Masks.Mask:
                 Name.text = "KISTUNE";
-                SetStatus(UnitySingletonPersistent<PlayFabManager>.Instance.LocalGameData.IsMaskUnloacked, 50, Mask);
+                SetStatus(PlayFabManager.Instance.LocalGameData.IsMaskUnloacked, 50, Mask);
                 break;
             case Masks.CrackedMask:
                 Name.text = "CRACKED";
-                SetStatus(UnitySingletonPersistent<PlayFabManager>.Instance.LocalGameData.IsCrackedMaskUnloacked, 25, CrackedMask);
+                SetStatus(PlayFabManager.Instance.LocalGameData.IsCrackedMaskUnloacked, 25, CrackedMask);
                 break;
             case Masks.CatMask:
                 Name.text = "CAT MAN";
-                SetStatus(UnitySingletonPersistent<PlayFabManager>.Instance.LocalGameData.IsCatMaskUnloacked, 100, CatMask);
+                SetStatus(PlayFabManager.Instance.LocalGameData.IsCatMaskUnloacked, 100, CatMask);
                 break;
             case Masks.Clown:
                 Name.text = "CLOWN";
-                SetStatus(UnitySingletonPersistent<PlayFabManager>.Instance.LocalGameData.IsClownUnloacked, 0, Clown);
+                SetStatus(PlayFabManager.Instance.LocalGameData.IsClownUnloacked, 0, Clown);
                 break;
             case Masks.Moustach:
                 Name.text = "MOUSTACHE";
-                SetStatus(UnitySingletonPersistent<PlayFabManager>.Instance.LocalGameData.IsMoustachUnloacked, 75, Moustach);
+                SetStatus(PlayFabManager.Instance.LocalGameData.IsMoustachUnloacked, 75, Moustach);
                 break;
             case Masks.Uncle:
                 Name.text = "Uncle";
-                SetStatus(UnitySingletonPersistent<PlayFabManager>.Instance.LocalGameData.IsUncleMaskUnlocked, 125, UncleMask);
+                SetStatus(PlayFabManager.Instance.LocalGameData.IsUncleMaskUnlocked, 125, UncleMask);
                 break;
             case Masks.UncleWhistle:
                 Name.text = "Uncle Whistle";
-                SetStatus(UnitySingletonPersistent<PlayFabManager>.Instance.LocalGameData.IsUncleWhistleMaskUnlocked, 175, UncleWhistleMask);
+                SetStatus(PlayFabManager.Instance.LocalGameData.IsUncleWhistleMaskUnlocked, 175, UncleWhistleMask);
                 break;
             case Masks.Elephant:
                 Name.text = "Elephant";
-                SetStatus(UnitySingletonPersistent<PlayFabManager>.Instance.LocalGameData.IsElephantMaskUnlocked, 150, ElephantMask);
+                SetStatus(PlayFabManager.Instance.LocalGameData.IsElephantMaskUnlocked, 150, ElephantMask);
                 break;
             case Masks.BullSkull:
                 Name.text = "Bull Skull";
-                SetStatus(UnitySingletonPersistent<PlayFabManager>.Instance.LocalGameData.IsBullSkullUnlocked, 225, BullSkullMask);
+                SetStatus(PlayFabManager.Instance.LocalGameData.IsBullSkullUnlocked, 225, BullSkullMask);
                 break;
             case Masks.Party:
                 Name.text = "Party";
-                SetStatus(UnitySingletonPersistent<PlayFabManager>.Instance.LocalGameData.IsPartyUnloacked, 200, PartyMask);
+                SetStatus(PlayFabManager.Instance.LocalGameData.IsPartyUnloacked, 200, PartyMask);
                 break;
         }
     }

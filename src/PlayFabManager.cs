@@ -103,7 +103,7 @@ public class PlayFabManager : BroadcasterAndRecieverSingletonPersistent<PlayFabM
         EventSys.OnNewUserCreatedEvent.AddListener(() =>
         {
             SendGameData();
-            OnlineServices.UpdatePlayerStat(PlayFabStats.Scores.ToString(), PlayFabManager.Instance.LocalGameData.TotalScore); // update scores stat
+            OnlineServices.UpdatePlayerStat(PlayFabStats.Scores.ToString(), LocalGameData.TotalScore); // update scores stat
         });
         EventSys.OnLoginFailedEvent.AddListener(() =>
         {
@@ -243,7 +243,7 @@ public class PlayFabManager : BroadcasterAndRecieverSingletonPersistent<PlayFabM
              
          // The merged result is written back to both stores, so local and cloud end up matching.
          SendGameData();
-         OnlineServices.UpdatePlayerStat(PlayFabStats.Scores.ToString(), PlayFabManager.Instance.LocalGameData.TotalScore); // update scores stat
+         OnlineServices.UpdatePlayerStat(PlayFabStats.Scores.ToString(), LocalGameData.TotalScore); // update scores stat
 
 
          }
