@@ -221,10 +221,10 @@ public class AudioManager : MonoBehaviour {
     /// </summary>
     public void SoundToggling()
     {
-        Sprite _temp;
+        Sprite buttonIcon;
         if (IsMusicOn == false)
         {
-            _temp = SoundBtnEnabledImage;
+            buttonIcon = SoundBtnEnabledImage;
             _musicState = true;
             // Enables the sources created while it was off; the background one starts playing.
             if (SfxSource != null) SfxSource.enabled = true;
@@ -236,11 +236,11 @@ public class AudioManager : MonoBehaviour {
         }
         else
         {
-            _temp = SoundBtnDisabledImage;
+            buttonIcon = SoundBtnDisabledImage;
             _musicState = false;
         }
         
-		SoundButton.GetComponent<Image>().sprite = _temp;
+		SoundButton.GetComponent<Image>().sprite = buttonIcon;
         SetMusic(_musicState);
     }
 
@@ -251,16 +251,16 @@ public class AudioManager : MonoBehaviour {
     /// </summary>
     public void MusicToggling()
     {
-        Sprite _temp;
+        Sprite buttonIcon;
         if (IsSoundOn == true)
         {
-            _temp = MusicBtnDisabledImage;
+            buttonIcon = MusicBtnDisabledImage;
             _soundState = false;
             StopSingle();
         }
         else
         {
-            _temp = MusicBtnEnabledImage;
+            buttonIcon = MusicBtnEnabledImage;
             _soundState = true;
             // Only a source already created is resumed here, from where StopSingle paused it.
             if (SoundSource != null)
@@ -270,7 +270,7 @@ public class AudioManager : MonoBehaviour {
             }
         }
 
-        MusicButton.GetComponent<Image>().sprite = _temp;
+        MusicButton.GetComponent<Image>().sprite = buttonIcon;
         SetSound(_soundState);
     }
     public void SetSound(bool toggle)

@@ -18,10 +18,10 @@ public class BlastFruit : MonoBehaviour
             Rigidbody pieceRigidbody = child.GetComponent<Rigidbody>();
             // Forces scale with the fixed time step, 0.02 s by default: the sideways push is within ±500.
             pieceRigidbody.AddRelativeForce(Random.Range(-500f, 500f) * Time.fixedDeltaTime * 50, Random.Range(-300f, 500f) * Time.fixedDeltaTime * 50, 0, ForceMode.Impulse);
-            StartCoroutine(AddForce1(pieceRigidbody));
+            StartCoroutine(AddDownwardForce(pieceRigidbody));
         }
     }
-    IEnumerator AddForce1(Rigidbody r)
+    IEnumerator AddDownwardForce(Rigidbody r)
     {
         yield return new WaitForSeconds(0.5f);
         r.AddRelativeForce(0, -500f * Time.fixedDeltaTime * 100, 0, ForceMode.Impulse);

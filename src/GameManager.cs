@@ -117,9 +117,9 @@ public class GameManager : MonoBehaviour
 
         StartCoroutine(WaitSetCamera());
 
-        foreach(GameObject Tries in TriesImges)
+        foreach(GameObject TriesImage in TriesImges)
         {
-            Tries.SetActive(true);
+            TriesImage.SetActive(true);
         }
 
         PointsCounter = 0;

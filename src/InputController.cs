@@ -51,7 +51,7 @@ public class InputController : MonoBehaviour
                                                         });
         EventManager.Instance.OnShoot.AddListener(OnPointerUp);
 
-        EventManager.Instance.OnLevelUp.AddListener((a) =>
+        EventManager.Instance.OnLevelUp.AddListener((level) =>
                                                     {
                                                         // Each level-up shortens the power bar by 2 seconds,
                                                         // from 20 down to a floor of 10.
@@ -161,9 +161,9 @@ public class InputController : MonoBehaviour
 
         if (eyes == null)
         {
-            foreach (var i in Eyes)
+            foreach (var eye in Eyes)
             {
-                i.SetActive(status); 
+                eye.SetActive(status); 
             }
             yield return new WaitForSeconds(2);
             if (status)

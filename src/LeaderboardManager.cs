@@ -20,7 +20,7 @@ public class LeaderboardManager : BroadcasterAndRecieverSingleton<LeaderboardMan
     [Header("Set Players to Show on leaderboard ")]
     [Range(1,100)]
     public int SetLeaderboardPlayer=100;
-    private List<PlayerData> pd = new List<PlayerData>();
+    private List<PlayerData> _topPlayers = new List<PlayerData>();
 
 
     protected override void SubscribeToEvents()
@@ -52,7 +52,7 @@ public class LeaderboardManager : BroadcasterAndRecieverSingleton<LeaderboardMan
         }
         else
         {
-            ShowTop25Players(playersdata);
+            ShowTopPlayers(playersdata);
         }
        
     }
@@ -60,14 +60,14 @@ public class LeaderboardManager : BroadcasterAndRecieverSingleton<LeaderboardMan
     /// <summary>
     /// Copies the first SetLeaderboardPlayer entries, or all of them if fewer arrive.
     /// </summary>
-    private void Top25PlayerList(List<PlayerData> playersdata)
+    private void TopPlayerList(List<PlayerData> playersdata)
     {
-        pd.Clear();
+        _topPlayers.Clear();
         for(int i = 0; i < playersdata.Count; i++)
         {
             if (i < SetLeaderboardPlayer)
             {
-                pd.Add(playersdata[i]);
+                _topPlayers.Add(playersdata[i]);
             }
             else
             {
@@ -77,15 +77,15 @@ public class LeaderboardManager : BroadcasterAndRecieverSingleton<LeaderboardMan
        
     }
 
-    private void ShowTop25Players(List<PlayerData> playersdata)
+    private void ShowTopPlayers(List<PlayerData> playersdata)
     {
         int position = 0;
-        Top25PlayerList(playersdata);
+        TopPlayerList(playersdata);
 
-        for (int i=0;i< pd.Count; i++)
+        for (int i=0;i< _topPlayers.Count; i++)
         {
             position++;
-            // Reads from playersdata by index; pd only supplies the count, and pd is a prefix of
+            // Reads from playersdata by index; _topPlayers only supplies the count, and it is a prefix of
             // playersdata, so the rows match.
             SetPlayerData(position, playersdata[i]);
         }

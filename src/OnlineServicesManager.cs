@@ -224,16 +224,16 @@ public class OnlineServicesManager : BroadcasterAndRecieverSingletonPersistent<O
                 }
                 else
                 {
-                    foreach (var PlayerLeaderboardEntry in result.Leaderboard)
+                    foreach (var entry in result.Leaderboard)
                     {
                         PlayerData playerData = new PlayerData();
                         // Profile is read directly, as the request asks for it through
                         // ProfileConstraints; a missing Origination reads as Unknown.
-                        playerData.DisplayName = PlayerLeaderboardEntry.Profile.DisplayName;
-                        playerData.Position = PlayerLeaderboardEntry.Position;
-                        playerData.PlayerFabId = PlayerLeaderboardEntry.PlayFabId;
-                        playerData.Origination = PlayerLeaderboardEntry.Profile.Origination.GetValueOrDefault();
-                        playerData.Score = PlayerLeaderboardEntry.StatValue;
+                        playerData.DisplayName = entry.Profile.DisplayName;
+                        playerData.Position = entry.Position;
+                        playerData.PlayerFabId = entry.PlayFabId;
+                        playerData.Origination = entry.Profile.Origination.GetValueOrDefault();
+                        playerData.Score = entry.StatValue;
                         playersdata.Add(playerData);
                 
                     }

@@ -173,7 +173,7 @@ public class PlayFabManager : BroadcasterAndRecieverSingletonPersistent<PlayFabM
             UnityEngine.Debug.Log("OnLeaderboardEmptyEvent...");                    
         });
 
-        EventManager.Instance.OnLeaderboardReadyEvent.AddListener((string a, List<PlayerData> b) =>
+        EventManager.Instance.OnLeaderboardReadyEvent.AddListener((string stat, List<PlayerData> players) =>
         {
             UnityEngine.Debug.Log("OnLeaderboardReadyEvent...");
         });

@@ -59,9 +59,9 @@ public class TutorialManager : MonoBehaviour
     }
 
     /// <summary>
-    /// i is never reset, so the auto-play runs only once per instance.
+    /// autoPlaySlide is never reset, so the auto-play runs only once per instance.
     /// </summary>
-    int i = 0;
+    int autoPlaySlide = 0;
 
     /// <summary>
     /// Plays slides 0 to 3 automatically, 2.5 s each; it needs at least four slides or GetChild
@@ -69,9 +69,9 @@ public class TutorialManager : MonoBehaviour
     /// </summary>
     public void AnimateTutorial()
     {
-        if (i <= 2)
+        if (autoPlaySlide <= 2)
         {
-            StartCoroutine(Transition(TutorialSlides.GetChild(i).gameObject, TutorialSlides.GetChild(i + 1).gameObject));
+            StartCoroutine(Transition(TutorialSlides.GetChild(autoPlaySlide).gameObject, TutorialSlides.GetChild(autoPlaySlide + 1).gameObject));
         }
 
     }
@@ -83,12 +83,12 @@ public class TutorialManager : MonoBehaviour
         AudioManager.Instance.PlayOnShot(AudioManager.Instance.CloseClickClip);
     }
 
-    public IEnumerator Transition(GameObject go1, GameObject go2)
+    public IEnumerator Transition(GameObject currentSlide, GameObject nextSlide)
     {
         yield return new WaitForSeconds(2.5f);
-        go1.SetActive(false);
-        go2.SetActive(true);
-        i++;
+        currentSlide.SetActive(false);
+        nextSlide.SetActive(true);
+        autoPlaySlide++;
         AnimateTutorial();
 
     }

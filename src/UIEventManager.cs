@@ -89,7 +89,7 @@ public class UIEventManager : MonoBehaviour
         // Listeners are added in Start and never removed here, so the handlers can run after this
         // object is gone if the EventManager outlives the scene.
         EventManager.Instance.OnLeaderboardReadyToShow.AddListener(OnLeaderboardReady);
-        EventManager.Instance.OnLeaderboardReadyEvent.AddListener((fileName, list) => { });
+        EventManager.Instance.OnLeaderboardReadyEvent.AddListener((stat, players) => { });
         EventManager.Instance.OnLeaderboardFailedToLoadEvent.AddListener(OnLeaderboardError);
         EventManager.Instance.OnLeaderboardEmptyEvent.AddListener(OnLeaderboardError);
     }
@@ -130,7 +130,7 @@ public class UIEventManager : MonoBehaviour
         if (_onetimeClickSocialMedia)
         {
             _onetimeClickSocialMedia = false;
-            StartCoroutine(CountDown());
+            StartCoroutine(CountDownSocialMediaOn());
         }
         else
         {
@@ -161,7 +161,7 @@ public class UIEventManager : MonoBehaviour
         Socialmediabutton.GetComponent<Button>().enabled = false;
                 
         // Options close in reverse order, last shown first hidden, each 0.05 s apart, mirroring
-        // CountDown.
+        // CountDownSocialMediaOn.
         for (int i = SocialOptions.Length-1; i >= 0; i--)
         {
             SocialOptions[i].gameObject.SetActive(false);
@@ -172,7 +172,7 @@ public class UIEventManager : MonoBehaviour
         Socialmediabutton.GetComponent<Button>().enabled = true;
     }
 
-    IEnumerator CountDown()
+    IEnumerator CountDownSocialMediaOn()
     {
         Socialmediabutton.GetComponent<Button>().enabled = false;
         yield return new WaitForSeconds(0.05f);

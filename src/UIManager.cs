@@ -110,15 +110,15 @@ public class UIManager : MonoBehaviour
         // Waiting for end of frame lets ReadPixels copy a frame rendered without the hidden HUD,
         // slingshot and pointer.
         yield return new WaitForEndOfFrame();
-        Texture2D Texture = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false);
-        Texture.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
+        Texture2D screenshot = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false);
+        screenshot.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
         // Apply uploads the copied pixels so the texture can be displayed.
-        Texture.Apply();
+        screenshot.Apply();
         yield return 0;
-        Picture.material.mainTexture = Texture;
+        Picture.material.mainTexture = screenshot;
 
         PictureConfirmationPanel.SetActive(true);
-        GeneralSharing.Instance.MyImage= Texture;
+        GeneralSharing.Instance.MyImage= screenshot;
         Hud.SetActive(true);
         Slingshot.SetActive(true);
        
