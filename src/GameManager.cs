@@ -245,7 +245,7 @@ public class GameManager : MonoBehaviour
                     {
                         LevelUpGameObject.SetActive(false);
                         LevelUpGameObject.transform.localScale = Vector3.zero;
-                    }); ;
+                    });
                 });
             }
 

@@ -86,8 +86,7 @@ public class InputController : MonoBehaviour
 
         // Linecast from RaycastPoint to the pointer classifies the aim; when nothing is hit the aim
         // is a miss, as for any other tag.
-        var ray = Physics.Linecast(RaycastPoint.position, Pointer.position, out _hit);
-        if (ray)
+        if (Physics.Linecast(RaycastPoint.position, Pointer.position, out _hit))
         {
             if (_hit.collider.tag == "fruit")
             {
@@ -330,8 +329,7 @@ public class InputController : MonoBehaviour
         // release.
         GameObject stone = Instantiate(StoneGameObject);
         stone.transform.position = SapwnPoint.position;
-        var s = stone.GetComponent<Arrow>();
-        s.EndPos = Pointer.position;
+        stone.GetComponent<Arrow>().EndPos = Pointer.position;
     }
     #endregion
 

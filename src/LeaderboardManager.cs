@@ -148,7 +148,7 @@ public class LeaderboardManager : BroadcasterAndRecieverSingleton<LeaderboardMan
         // Setting parent directly keeps world position, so scale and rotation are reset to sit
         // properly in the list.
         tab.transform.parent = Parent;
-        tab.transform.localScale = new Vector3(1, 1, 1);
+        tab.transform.localScale = Vector3.one;
         tab.transform.localEulerAngles = Vector3.zero;
 
         _tabs.Add(tab);

@@ -394,5 +394,5 @@ public class PlayerData
     public string PlayerFabId;
     public int Position;
     public int Score;
-    public PlayFab.ClientModels.LoginIdentityProvider Origination;
+    public LoginIdentityProvider Origination;
 }

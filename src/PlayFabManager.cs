@@ -139,13 +139,13 @@ public class PlayFabManager : BroadcasterAndRecieverSingletonPersistent<PlayFabM
         // if UserCustomData recieveing is Failed
         EventSys.OnUserCustomDataRecievingFailedEvent.AddListener(() =>
         {
-            UnityEngine.Debug.Log("OnUserCustomDataRecievingFailedEvent");
+            Debug.Log("OnUserCustomDataRecievingFailedEvent");
         });
 
         // Watting for user custom data empty
         EventSys.OnUserCustomDataEmptyEvent.AddListener(() =>
         {
-            UnityEngine.Debug.Log("OnUserCustomDataEmptyEvent");
+            Debug.Log("OnUserCustomDataEmptyEvent");
             // send new data
 
             SendGameData();
@@ -155,27 +155,27 @@ public class PlayFabManager : BroadcasterAndRecieverSingletonPersistent<PlayFabM
         // Wait until custom data send successfuly
         EventSys.OnUserCustomDataSendSuccesEvent.AddListener(() =>
         {
-            UnityEngine.Debug.Log("OnUserCustomDataSendSuccesEvent...");
+            Debug.Log("OnUserCustomDataSendSuccesEvent...");
         });
 
         EventSys.OnLeaderboardReadyToShow.AddListener(() =>
         {         
-            UnityEngine.Debug.Log("OnLeaderboardReadyToShow...");        
+            Debug.Log("OnLeaderboardReadyToShow...");        
         });
 
         EventSys.OnLeaderboardFailedToLoadEvent.AddListener(() =>
         {
-            UnityEngine.Debug.Log("OnLeaderboardFailedToLoadEvent...");            
+            Debug.Log("OnLeaderboardFailedToLoadEvent...");            
         });
 
         EventSys.OnLeaderboardEmptyEvent.AddListener(() =>
         {
-            UnityEngine.Debug.Log("OnLeaderboardEmptyEvent...");                    
+            Debug.Log("OnLeaderboardEmptyEvent...");                    
         });
 
         EventManager.Instance.OnLeaderboardReadyEvent.AddListener((string stat, List<PlayerData> players) =>
         {
-            UnityEngine.Debug.Log("OnLeaderboardReadyEvent...");
+            Debug.Log("OnLeaderboardReadyEvent...");
         });
 
     }

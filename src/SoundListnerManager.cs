@@ -10,7 +10,7 @@ public class SoundListnerManager : MonoBehaviour {
 
         // Collects the AudioSources active when this starts; sources created later are not
         // included.
-        AllAudioSource =   FindObjectsOfType(typeof(AudioSource)) as AudioSource[];
+        AllAudioSource =   FindObjectsOfType<AudioSource>();
 	
 	}
 	

@@ -115,7 +115,7 @@ public class TalvaZaMonetization : BroadcasterAndRecieverSingletonPersistent<Tal
 
             _rewardBasedVideo.LoadAd(CreateAdRequest(), _rewardedVideoKey);
         }
-        catch (Exception e)
+        catch (Exception)
         {
             HandleRewardBasedVideoFailedToLoad(this, null);
         }
@@ -168,7 +168,7 @@ public class TalvaZaMonetization : BroadcasterAndRecieverSingletonPersistent<Tal
             else
                 RequestRewardBasedVideo();
         }
-        catch (Exception e)
+        catch (Exception)
         {
         }
     }

@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: UnityEngine.Object, with Unity's null for destroyed objects,
 // Instantiate, Destroy, DontDestroyOnLoad and FindObjectsOfType.
-using System;
 using System.Linq;
 
 namespace UnityEngine
@@ -55,12 +54,9 @@ namespace UnityEngine
             transform.gameObject.persistent = true;
         }
 
-        public static Object[] FindObjectsOfType(Type type)
+        public static T[] FindObjectsOfType<T>() where T : Object
         {
-            var found = Engine.Live<Component>().Where(type.IsInstanceOfType).ToArray();
-            var result = (Object[])Array.CreateInstance(type, found.Length);
-            Array.Copy(found, result, found.Length);
-            return result;
+            return Engine.Live<Component>().OfType<T>().ToArray();
         }
     }
 }
